@@ -96,7 +96,7 @@ public class BTPlayerData
 			// The event fires only on an actual change, but _lastcoin is updated on every set.
 			if (_coin != value && onCoinChange != null)
 			{
-				onCoinChange(value, _lastcoin);
+				onCoinChange(value, _coin);
 			}
             _lastcoin = _coin;
             _coin = value;

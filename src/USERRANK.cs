@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// One entry of the rank list.
+/// </summary>
+[Serializable]
+public class USERRANK
+{
+    public string nickname;
+    public int score;
+}
