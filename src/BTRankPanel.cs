@@ -103,7 +103,7 @@ public class BTRankPanel : MonoBehaviour
             BTRankItem _item = item.GetComponent<BTRankItem>();
         // The fifth row (index 4) shows the banner. This condition must match OnHeightItem, or the
         // row heights will not fit their content.
-        if (index == 4 && Lorvoro.BannerManager.Instance.lastBanner != null)
+        if (index == 4 && lastBanner != null)
         {
             _item.Setup(rankData[index], medalAnim, index + 1, true);
         }
@@ -115,7 +115,7 @@ public class BTRankPanel : MonoBehaviour
 
     private int OnHeightItem(int index)
     {
-        if (index == 4 && Lorvoro.BannerManager.Instance.lastBanner != null)
+        if (index == 4 && lastBanner != null)
         {
             return 190;
         }

@@ -1,5 +1,9 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using Mopsicus.InfiniteScroll;
+using UnityEngine;
 using Xunit;
 
 public class RankPanelTests : GameTest
@@ -14,8 +18,19 @@ public class RankPanelTests : GameTest
     {
         scene.rank.InitData(Ranks(8));
         Assert.Empty(scene.scroll.Rows);
+        // No banner is taken at the first opening, only asked for; it arrives while the panel is open.
         scene.rank.gameObject.SetActive(true);
+        Assert.NotNull(Lorvoro.BannerManager.Instance.lastBanner);
         Assert.Equal(8, scene.scroll.Rows.Count);
+        Assert.All(scene.scroll.Heights, height => Assert.Equal(59, height));
+        // A scroll fills the fifth row again: it must still fit its short height.
+        Action<int, GameObject> fill = (Action<int, GameObject>)typeof(InfiniteScroll).GetField("OnFill", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(scene.scroll);
+        fill(4, scene.scroll.Rows[4]);
+        Assert.False(scene.scroll.Rows[4].GetComponent<BTRankItem>().imgBanner.enabled);
+
+        // Opened again, the panel takes the banner and rebuilds the list with the tall fifth row.
+        scene.rank.gameObject.SetActive(false);
+        scene.rank.gameObject.SetActive(true);
         for (int i = 0; i < 8; i++)
         {
             BTRankItem row = scene.scroll.Rows[i].GetComponent<BTRankItem>();
@@ -26,10 +41,8 @@ public class RankPanelTests : GameTest
             Assert.Equal(i == 4 ? 190 : 59, scene.scroll.Heights[i]);
         }
 
-        Lorvoro.BannerManager.Instance.lastBanner = null;
         scene.rank.InitData(Ranks(6));
         Assert.Equal(6, scene.scroll.Rows.Count);
-        Assert.All(scene.scroll.Heights, height => Assert.Equal(59, height));
         scene.rank.InitData(new List<USERRANK>());
         Assert.Equal(6, scene.scroll.Rows.Count);
     }
