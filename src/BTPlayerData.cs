@@ -49,11 +49,9 @@ public class BTPlayerData
     /// </summary>
     public BTPlayerData()
     {
-        int cnt = 0;
         foreach (var t in BTMainUI.Instance.gamedata.data.tankData)
         {
             InventoryAdd(new BTInventoryData() { tankID = t.id, tankLevel = 1 });
-            cnt++;
             break;
         }
         currentSelectedTank = inventory[0].uid;
@@ -320,7 +318,7 @@ public class BTPlayerData
     public void InventoryAdd(BTInventoryData item)
     {
         // Overwrites any uid the item already had.
-        item.uid = (lastcount).ToString();
+        item.uid = lastcount.ToString();
         lastcount++;
         inventory.Add(item);
 

@@ -121,8 +121,7 @@ public class BTMission3Day : MonoBehaviour
 
     void Awake()
     {
-        Mission3Day m = Mission3Day.Instance;
-        m.Init();
+        Mission3Day.Instance.Init();
     }
 
     void OnEnable()
